@@ -96,9 +96,9 @@ namespace Example
 			}
 		}
 
-		static GameObject Find(string name)
+		static GameObject Find(string name, bool inactive = false)
 		{
-			var found = GameObject.Find(name) ?? EngineHost.Objects.FirstOrDefault(o => o.name == name);
+			var found = GameObject.Find(name) ?? EngineHost.Objects.FirstOrDefault(o => inactive && o.name == name);
 			if (found == null)
 				Console.WriteLine("no object: " + name);
 			return found;
@@ -106,7 +106,7 @@ namespace Example
 
 		static void Press(string name, string method, string arg)
 		{
-			var target = Find(name);
+			var target = Find(name, method == "SetActive");
 			if (target == null)
 				return;
 			if (method == "SetActive")
