@@ -81,8 +81,8 @@ namespace Example
 					if (target != null)
 						EngineHost.SendMessage(target, "OnTriggerEnter2D", Find(who).GetComponent<Collider2D>());
 					break;
-				case "wait/2":
-					EngineHost.Run(double.Parse(words[1], CultureInfo.InvariantCulture));
+				case "wait/2" when double.TryParse(words[1], NumberStyles.Float, CultureInfo.InvariantCulture, out double seconds):
+					EngineHost.Run(seconds);
 					break;
 				case "load/2":
 					SceneManager.LoadScene(words[1]);
@@ -116,13 +116,12 @@ namespace Example
 			}
 			foreach (var component in EngineHost.Components(target))
 			{
-				var m = component.GetType().GetMethod(method, BindingFlags.Public | BindingFlags.Instance);
+				var m = component.GetType().GetMethod(method, BindingFlags.Public | BindingFlags.Instance, Type.EmptyTypes);
 				if (m == null)
 					continue;
-				var args = m.GetParameters().Select(p => Convert.ChangeType(arg, p.ParameterType, CultureInfo.InvariantCulture)).ToArray();
 				try
 				{
-					m.Invoke(component, args);
+					m.Invoke(component, null);
 				}
 				catch (TargetInvocationException e)
 				{

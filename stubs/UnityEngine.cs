@@ -253,9 +253,7 @@ namespace UnityEngine
 			this.y = y;
 		}
 
-		public static implicit operator Vector3(Vector2 v) { return new Vector3(v.x, v.y, 0); }
 		public static implicit operator Vector2(Vector3 v) { return new Vector2(v.x, v.y); }
-		public override string ToString() { return ((Vector3)this).ToString(); }
 	}
 
 	public struct Vector3
