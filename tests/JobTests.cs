@@ -158,8 +158,7 @@ public class JobTests : Play
 		byte[] png = File.ReadAllBytes(path);
 		Assert.Equal(new byte[] { 0x89, (byte)'P', (byte)'N', (byte)'G' }, png.Take(4));
 		Assert.Equal(16, png[19]);
-		Assert.Contains("share: Synthwave Escape | Synthwave Escape - available", log.ToString());
-		Assert.Contains(path, log.ToString());
+		Assert.Contains(log.ToString().Split('\n'), line => line.StartsWith("share: ") && line.TrimEnd().EndsWith(" | " + path));
 	}
 
 	[Fact]
