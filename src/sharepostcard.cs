@@ -83,7 +83,7 @@ public class sharepostcard : MonoBehaviour
 
         // The sprite may cover only part of a larger texture, so just its textureRect is copied.
         // GetPixels requires that source texture to be readable.
-        var texture = new Texture2D((int)sprite.rect.width, (int)sprite.rect.height);
+        var texture = new Texture2D((int)sprite.textureRect.width, (int)sprite.textureRect.height);
         Color[] pixels = sprite.texture.GetPixels(
             (int)sprite.textureRect.x,
             (int)sprite.textureRect.y,
@@ -95,6 +95,7 @@ public class sharepostcard : MonoBehaviour
         // Uses a fixed file name, so each share overwrites the previous file.
         string path = Path.Combine(Application.temporaryCachePath, "postcard.png");
         File.WriteAllBytes(path, texture.EncodeToPNG());
+        Destroy(texture);
 
         new NativeShare()
             .AddFile(path, null)

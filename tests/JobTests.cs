@@ -26,6 +26,10 @@ public class JobTests : Play
 		Assert.Equal("plain", Find("Star3").GetComponent<Image>().material.name);
 		Assert.Equal("win1", Find("open1").GetComponent<SpriteRenderer>().sprite.name);
 		Assert.Contains("sound: win", log.ToString());
+
+		Start("Robot0", Enumerable.Range(1, 7).Select(i => "pref level" + i + "star 3").ToArray());
+		Finish(50);
+		Assert.Equal(1, Pref("tier1"));
 	}
 
 	[Fact]

@@ -361,9 +361,9 @@ namespace MoreMountains.CorgiEngine
 
 
 
-                // The loop runs from 0, but only i equal to LevelNumber does anything, so i - 1 is
-                // only used when LevelNumber is at least 1. A LevelNumber of 0 writes nothing.
-                for (int i = 0; i <= 60; i++)
+                // Only i equal to LevelNumber does anything, and i starts at 1, so a LevelNumber
+                // of 0 writes nothing.
+                for (int i = 1; i <= 60; i++)
                 {
                     // The "< 2" and "< 3" checks keep a better star count from being lowered. A
                     // stored 2 or 3 is never reset to 1, and a stored 3 is never reset to 2.
