@@ -33,11 +33,10 @@ public class NotificationRegistrationExample: MonoBehaviour
         }
 
 
-        currentDate = System.DateTime.Now;
+        currentDate = DateTime.Now;
         // CoinNotification stores this value as DateTime.ToBinary in decimal text. Convert.ToInt64
         // throws if the text is not numeric.
-        long temp = Convert.ToInt64(PlayerPrefs.GetString("sysString"));
-        oldDate = DateTime.FromBinary(temp);
+        oldDate = DateTime.FromBinary(Convert.ToInt64(PlayerPrefs.GetString("sysString")));
 
         print("oldDate: " + oldDate);
 
@@ -50,70 +49,70 @@ public class NotificationRegistrationExample: MonoBehaviour
         if (difference.TotalMinutes >= 9)
             difference = TimeSpan.FromMinutes(9);
 
-        int i = 0;
+        int minutes = 0;
 
-        int j = 0;
+        int seconds = 0;
 
-        // i is the minutes left in the current 3-minute slot, one short until seconds are applied.
-        // Example: 7:20 elapsed gives i=1 and j=40, shown as 1:40 to the 9:00 coin.
+        // minutes is what is left of the current 3-minute slot, one short until seconds apply.
+        // Example: 7:20 elapsed gives minutes=1 and seconds=40, shown as 1:40 to the 9:00 coin.
         if (difference.Minutes >= 9)
         {
-            i = 0;
+            minutes = 0;
         }
         else
         if (difference.Minutes == 8)
         {
-            i = 0;
+            minutes = 0;
         }
         else
         if (difference.Minutes == 7)
         {
-            i = 1;
+            minutes = 1;
         }
         else if (difference.Minutes == 6)
         {
-            i = 2;
+            minutes = 2;
         }
 
         else if (difference.Minutes == 5)
 
         {
-            i = 0;
+            minutes = 0;
         }
 
         else if (difference.Minutes == 4)
         {
-            i = 1;
+            minutes = 1;
         }
 
         else if (difference.Minutes == 3)
         {
-            i = 2;
+            minutes = 2;
         }
         else if (difference.Minutes == 2)
         {
-            i = 0;
+            minutes = 0;
         }
         else if (difference.Minutes == 1)
         {
-            i = 1;
+            minutes = 1;
         }
         else if (difference.Minutes == 0)
         {
-            i = 2;
+            minutes = 2;
         }
 
-        // When Seconds is 0, j would read 60, so it rolls into a whole minute. Example: 4:00
+        // When Seconds is 0, seconds would read 60, so it rolls into a whole minute. Example: 4:00
         // elapsed shows 2:00.
-        j = 60 - difference.Seconds;
-        if (j == 60)
+        seconds = 60 - difference.Seconds;
+        if (seconds == 60)
         {
-            j = 0;
-            i++;
+            seconds = 0;
+            minutes++;
         }
 
-        GetComponent<Text>().text = string.Format("下次免费金币: {0:D2}:{1:D2}", i, j);
-        Coinlabel.GetComponent<Text>().text = string.Format("{0:D1}:{1:D2}", i, j);
+        GetComponent<Text>().text = string.Format("下次免费金币: {0:D2}:{1:D2}", minutes, seconds);
+        Coinlabel.GetComponent<Text>().text = string.Format("{0:D1}:{1:D2}", minutes, seconds);
 
 
         // Each coin key is deleted once paid, so the once-per-second poll grants every coin only
@@ -121,9 +120,9 @@ public class NotificationRegistrationExample: MonoBehaviour
         if (difference.Minutes >= 3)
         if (PlayerPrefs.HasKey("Coin1"))
         {
-            int i2 = PlayerPrefs.GetInt("Coins");
-            i2++;
-            PlayerPrefs.SetInt("Coins", i2);
+            int coins = PlayerPrefs.GetInt("Coins");
+            coins++;
+            PlayerPrefs.SetInt("Coins", coins);
             PlayerPrefs.DeleteKey("Coin1");
 
             if (PlayerPrefs.GetInt("removeads") == 1)
@@ -144,9 +143,9 @@ public class NotificationRegistrationExample: MonoBehaviour
         if (difference.Minutes >= 6)
         if (PlayerPrefs.HasKey("Coin2"))
         {
-            int i3 = PlayerPrefs.GetInt("Coins");
-            i3++;
-            PlayerPrefs.SetInt("Coins", i3);
+            int coins = PlayerPrefs.GetInt("Coins");
+            coins++;
+            PlayerPrefs.SetInt("Coins", coins);
             PlayerPrefs.DeleteKey("Coin2");
             PlayerPrefs.DeleteKey("Coin1");
 
@@ -168,9 +167,9 @@ public class NotificationRegistrationExample: MonoBehaviour
         // CoinNotification calls can start a new timer.
         if (difference.Minutes >= 9 && PlayerPrefs.HasKey("Coin3"))
         {
-            int i4 = PlayerPrefs.GetInt("Coins");
-            i4++;
-            PlayerPrefs.SetInt("Coins", i4);
+            int coins = PlayerPrefs.GetInt("Coins");
+            coins++;
+            PlayerPrefs.SetInt("Coins", coins);
             PlayerPrefs.DeleteKey("Coin3");
             PlayerPrefs.DeleteKey("Coin2");
             PlayerPrefs.DeleteKey("Coin1");
@@ -240,7 +239,7 @@ public class NotificationRegistrationExample: MonoBehaviour
             PlayerPrefs.SetInt("Coin3", 1);
             // ToBinary keeps the DateTime kind, so FromBinary restores a local time that can be
             // compared with DateTime.Now.
-            PlayerPrefs.SetString("sysString", System.DateTime.Now.ToBinary().ToString());
+            PlayerPrefs.SetString("sysString", DateTime.Now.ToBinary().ToString());
 
             NotificationManager.Send(
                  TimeSpan.FromSeconds(9 * 60),
