@@ -44,10 +44,9 @@ public class ScreenSizes : MonoBehaviour
         }
 
 
-        // Holds the shorter screen side.
-        var maxdimension = Mathf.Min(Screen.height, Screen.width);
+        var mindimension = Mathf.Min(Screen.height, Screen.width);
         // Large iPads get a further 0.8 factor. Example: level 5 gives 0.8.
-        if (maxdimension > 1500 && SystemInfo.deviceModel.Contains("iPad"))
+        if (mindimension > 1500 && SystemInfo.deviceModel.Contains("iPad"))
         {
                 GetComponent<RectTransform>().localScale = new Vector3(((i * 0.5f + 2.5f) / 5f) * 0.8f, ((i * 0.5f + 2.5f) / 5f) * 0.8f, 1f);
             buttons.GetComponent<RectTransform>().localScale = new Vector3(((i * 0.5f + 2.5f) / 5f) * 0.8f, ((i * 0.5f + 2.5f) / 5f) * 0.8f, 1f);

@@ -16,7 +16,7 @@ public class rateprompt : MonoBehaviour
     /// </summary>
     void methoddelay()
     {
-        if (PlayerPrefs.GetInt("winAd") >= 10 & PlayerPrefs.GetInt("removeinterstitialads") != 1)
+        if (PlayerPrefs.GetInt("winAd") >= 10 && PlayerPrefs.GetInt("removeinterstitialads") != 1)
         {
             if (PlayerPrefs.GetInt("removeads") != 1)
             {

@@ -272,9 +272,7 @@ namespace MoreMountains.CorgiEngine
                 levelcomplete = true;
                 LevelCompleteSplash.SetActive(true);
                 GameObject.Find("CoinNumber").GetComponent<soundclips>().WinSound();
-                int seconds = 0;
-
-                seconds = GameObject.Find("LevelTimer").GetComponent<countdown>().seconds;
+                int seconds = GameObject.Find("LevelTimer").GetComponent<countdown>().seconds;
 
                 int timetrialtime = 60; //normally
 
@@ -414,11 +412,11 @@ namespace MoreMountains.CorgiEngine
                 // many levels have all three stars.
                 for (int i = 1; i <= 60; i++)
                 {
-                    var attempt = "level" + i;
-                    totalcollectedstars += PlayerPrefs.GetInt(attempt + "star");
+                    var levelkey = "level" + i;
+                    totalcollectedstars += PlayerPrefs.GetInt(levelkey + "star");
 
 
-                    if (PlayerPrefs.GetInt(attempt + "star") == 3)
+                    if (PlayerPrefs.GetInt(levelkey + "star") == 3)
                     {
 
                         totalstars += 1;

@@ -41,10 +41,10 @@ namespace MoreMountains.CorgiEngine
 
 				lines=Camera.main.GetComponent<LevelRules>().lines;
 				jumbo=Camera.main.GetComponent<LevelRules>().jumbo;
-				string a=SceneManager.GetActiveScene().name;
+				string scene=SceneManager.GetActiveScene().name;
 				for (int i=0; i<=61;i=i+1) {
 				
-					if (a.Equals("Robot"+i)) {
+					if (scene.Equals("Robot"+i)) {
 						level=i;
 					}
 				}

@@ -30,7 +30,7 @@ namespace MoreMountains.CorgiEngine
 
 			secstrings = seconds.ToString();
 
-			GameObject.Find("completetime2").GetComponent<UnityEngine.UI.Text>().text = secstrings;
+			GameObject.Find("completetime2").GetComponent<Text>().text = secstrings;
 
 		}
 
